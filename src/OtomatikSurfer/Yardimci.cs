@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 using OpenQA.Selenium.Edge;
 using OpenQA.Selenium;
 using System.IO.Compression;
-using OpenQA.Selenium.DevTools.V133.Page;
+using OpenQA.Selenium.DevTools.V137.Page;
 using SeleniumExtras.WaitHelpers;
 using OpenQA.Selenium.Support.UI;
 using OpenQA.Selenium.Chrome;
