@@ -73,7 +73,6 @@ namespace Tests
             {
                 form.GirisYap();
                 form.Show();
-                Application.DoEvents();
                 form.Controls.OfType<CheckBox>().Single().Checked = true;
                 var kare = Application.OpenForms.OfType<OverlayForm>().Single();
                 Bas("F3", 100, 100);
