@@ -27,6 +27,8 @@ namespace Tests
                 ayar.AppSettings.Settings["Language"].Value = "";
                 ayar.Save();
             }
+            LanguageService.LoadAndApplySavedLanguage("tr-TR");
+            Assert.Equal("tr-TR", CultureInfo.CurrentCulture.Name);
         }
 
         [Fact]
