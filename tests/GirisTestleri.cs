@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using DefineRotakullanici;
 using OtomatikSurfer;
@@ -95,8 +97,12 @@ namespace Tests
         private static void Bas(string tus, int x, int y)
         {
             Cursor.Position = new Point(x, y);
-            System.Diagnostics.Process.Start("xdotool", "key " + tus).WaitForExit();
-            for (int i = 0; i < 10; i++) { System.Threading.Thread.Sleep(20); Application.DoEvents(); }
+            Process.Start("xdotool", "key " + tus).WaitForExit();
+            for (int i = 0; i < 10; i++)
+            {
+                Thread.Sleep(20);
+                Application.DoEvents();
+            }
         }
     }
 }
