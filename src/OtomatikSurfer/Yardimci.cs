@@ -25,8 +25,9 @@ namespace OtomatikSurfer
             try { string p2 = "msedge"; string p3 = "msedgedriver";
                 foreach (System.Diagnostics.Process process in System.Diagnostics.Process.GetProcesses())
                 {
-                    if (process.ProcessName == p3) process.Kill();
-                    if (process.ProcessName == p2) process.Kill();
+                    try { if (process.ProcessName == p3) process.Kill();
+                    if (process.ProcessName == p2) process.Kill(); }
+                    catch (Exception) {}
                 }
             }
             catch (Exception)
