@@ -10,6 +10,7 @@ namespace OtomatikSurfer
     {
         private ChromiumWebBrowser chromiumBrowser;
         private bool isApplicationClosing = false;
+        private string tempFile;
 
         public HtmlViewerForm()
         {
@@ -68,7 +69,8 @@ namespace OtomatikSurfer
         public void LoadHtml(string html)
         {
             // Geçici HTML dosyası oluştur
-            string tempFile = Path.Combine(Path.GetTempPath(), "harita_" + Guid.NewGuid().ToString() + ".html");
+            if (tempFile != null) System.IO.File.Delete(tempFile);
+            tempFile = Path.Combine(Path.GetTempPath(), "harita_" + Guid.NewGuid().ToString() + ".html");
             System.IO.File.WriteAllText(tempFile, html);
         
             if (chromiumBrowser != null)
@@ -111,6 +113,7 @@ namespace OtomatikSurfer
             {
                 components.Dispose();
             }
+            if (disposing && tempFile != null) System.IO.File.Delete(tempFile);
             base.Dispose(disposing);
         }
 
