@@ -22,11 +22,12 @@ namespace OtomatikSurfer
     {
         public static void SayfalariKapatma()
         {
-            try { string p2 = "msedge"; string p3 = "msedgedriver";
+            try
+            {
                 foreach (System.Diagnostics.Process process in System.Diagnostics.Process.GetProcesses())
                 {
-                    try { if (process.ProcessName == p3) process.Kill();
-                    if (process.ProcessName == p2) process.Kill(); }
+                    try { if (process.ProcessName == "msedgedriver") process.Kill();
+                    if (process.ProcessName == "msedge") process.Kill(); }
                     catch (Exception) {}
                 }
             }
