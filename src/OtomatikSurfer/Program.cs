@@ -32,15 +32,15 @@ namespace OtomatikSurfer
             try
             {
                 // Base64 encoded connection values
-                string a = "";
-                string b = "";
-                string c = "";
-                string d = "";
+                string encodedServer = "";
+                string encodedDatabase = "";
+                string encodedUser = "";
+                string encodedPassword = "";
                 
-                string server = Encoding.UTF8.GetString(Convert.FromBase64String(a));
-                string database = Encoding.UTF8.GetString(Convert.FromBase64String(b));
-                string user = Encoding.UTF8.GetString(Convert.FromBase64String(c));
-                string password = Encoding.UTF8.GetString(Convert.FromBase64String(d));
+                string server = Encoding.UTF8.GetString(Convert.FromBase64String(encodedServer));
+                string database = Encoding.UTF8.GetString(Convert.FromBase64String(encodedDatabase));
+                string user = Encoding.UTF8.GetString(Convert.FromBase64String(encodedUser));
+                string password = Encoding.UTF8.GetString(Convert.FromBase64String(encodedPassword));
 
                 // Build Entity Framework connection string
                 string ef_connection = $"metadata=res://*/Model1.csdl|res://*/Model1.ssdl|res://*/Model1.msl;" +
